@@ -17,7 +17,7 @@ public abstract class SceneTest
         return go.GetComponent<Rigidbody2D>();
     }
 
-    // A trigger or collider, away from everything else, that the host makes touch receiver.
+    // A collider away from everything else, for the host to send in contact messages.
     protected static Collider2D Collider(string name, string tag = "Untagged")
     {
         return Level.Add(name, 50, 50, tag).GetComponent<Collider2D>();
