@@ -19,15 +19,7 @@ public class StopMusic : MonoBehaviour
 
     private void Start()
     {
-        allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-
-        foreach (AudioSource audioS in allAudioSources)
-        {
-            // This runs before the duplicate check, so even a copy about to be destroyed stops the
-            // current music and plays its own once.
-            audioS.Stop();
-        }
-        GetComponent<AudioSource>().Play();
+        // A copy is destroyed before it touches any audio, so the persistent music plays on.
         if (instance != null && instance != this)
         {
             Destroy(this.gameObject);
@@ -37,6 +29,13 @@ public class StopMusic : MonoBehaviour
         {
             instance = this;
         }
+        allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+
+        foreach (AudioSource audioS in allAudioSources)
+        {
+            audioS.Stop();
+        }
+        GetComponent<AudioSource>().Play();
 
         // Only the surviving first instance reaches this line.
         DontDestroyOnLoad(this.gameObject);
