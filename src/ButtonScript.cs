@@ -9,6 +9,7 @@ public class ButtonScript : MonoBehaviour
     public GameObject thingToActivate;
     public AudioClip clip;
     private Animator anim;
+    private int pressing;
 
     // Use this for initialization
     void Start()
@@ -33,19 +34,24 @@ public class ButtonScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collision presses it, whatever the object is.
+    /// Any collision presses it, whatever the object is; it releases when the last body leaves.
     /// </summary>
     void OnCollisionEnter2D(Collision2D Collide)
     {
-        anim.SetBool("Activated", true);
-        Activate();
+        if (pressing++ == 0)
+        {
+            anim.SetBool("Activated", true);
+            Activate();
+        }
     }
     
     void OnCollisionExit2D(Collision2D Collision)
     {
-        // Releases on the first collision exit, even while another body still rests on it.
-        anim.SetBool("Activated", false);
-        DisActivate();
+        if (--pressing == 0)
+        {
+            anim.SetBool("Activated", false);
+            DisActivate();
+        }
     }
 
 }

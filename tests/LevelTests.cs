@@ -26,10 +26,17 @@ public class LevelTests : SceneTest
         var barrier = GameObject.Find("Barrier");
         Scene.Step();
         button.SendMessage("OnCollisionEnter2D", new Collision2D());
+        button.SendMessage("OnCollisionEnter2D", new Collision2D());
         Scene.Step();
         Assert.True(button.GetComponent<Animator>().GetBool("Activated"));
         Assert.False(barrier.GetComponent<Collider2D>().enabled);
         Assert.False(barrier.GetComponent<SpriteRenderer>().enabled);
+
+        // The player steps off while the crate still rests on the button.
+        button.SendMessage("OnCollisionExit2D", new Collision2D());
+        Scene.Step();
+        Assert.True(button.GetComponent<Animator>().GetBool("Activated"));
+        Assert.False(barrier.GetComponent<Collider2D>().enabled);
 
         button.SendMessage("OnCollisionExit2D", new Collision2D());
         Scene.Step();
@@ -264,6 +271,7 @@ public class LevelTests : SceneTest
         Assert.True(first.GetComponent<AudioSource>().isPlaying);
         Assert.Null(GameObject.Find(Music<StopMusic>("Second Music").name));
         Assert.Same(first.GetComponent<StopMusic>(), StopMusic.Instance);
+        Assert.True(first.GetComponent<AudioSource>().isPlaying);
         Application.LoadLevel(1);
         Assert.NotNull(GameObject.Find("Menu Music"));
 
