@@ -20,9 +20,11 @@ public class BarrierScript : MonoBehaviour
     {
         if (Hide)
         {
-            // The hide path uses the SpriteRenderer without the null check the show path has.
             gameObject.GetComponent<Collider2D>().enabled = false;
-            GetComponent<SpriteRenderer>().enabled = false;
+            if (GetComponent<SpriteRenderer>())
+            {
+                GetComponent<SpriteRenderer>().enabled = false;
+            }
         }
         else
         {

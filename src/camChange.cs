@@ -19,7 +19,6 @@ public class camChange : MonoBehaviour {
     {
         if(interpolate)
         {
-            // t is never reset, so later triggers jump straight to camSize.
             t += Time.deltaTime;
             mainCam.orthographicSize = Mathf.SmoothStep(curSize, camSize, t);
             // SmoothStep returns camSize exactly once t reaches 1, so the exact comparison ends
@@ -33,6 +32,9 @@ public class camChange : MonoBehaviour {
 
     public void retSize()
     {
+        // Each trigger eases again from the camera's current size.
+        t = 0;
+        curSize = mainCam.orthographicSize;
         interpolate = true;
     }
 }

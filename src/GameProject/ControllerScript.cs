@@ -48,9 +48,6 @@ namespace GameProject
         // Update is called once per frame
         void Update()
         {
-            // Checkpoint skip is a one-frame request, cleared every Update.
-            next = false;
-
             // if it hasn't been set to jump yet, read the input for jump and save it
             if (!jumped)
             {
@@ -64,9 +61,9 @@ namespace GameProject
                 if (Input.GetAxis("Flip") == 1 || Input.GetKeyDown(KeyCode.J))
                 {
                     hasFlipped = true;
-                    // A flip is refused while something is behind the player, and while a previous
-                    // request still waits for FixedUpdate.
-                    if (!flip && numBehind <= 0)
+                    // A flip is refused while something is behind the player, while the player is
+                    // dead, and while a previous request still waits for FixedUpdate.
+                    if (!flip && numBehind <= 0 && !player.isDead)
                     {
                         flip = true;
 
@@ -123,6 +120,8 @@ namespace GameProject
                 jumped = false;
                 flip = false;
             }
+            // The checkpoint skip is a one-step request, consumed here.
+            next = false;
         }
 
         void playAudio(AudioClip animClip)
