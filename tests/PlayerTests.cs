@@ -201,7 +201,8 @@ public class PlayerTests : SceneTest
         Assert.Null(crate.transform.parent);
         Assert.True(inside.enabled);
 
-        GrabCrate();
+        player.transform.position = new Vector3(0, 0, 0);
+        Assert.Equal(player.transform, GrabCrate().transform.parent);
         crate.transform.position = new Vector3(5, 0, 0);
         Scene.Step();
         Assert.Null(crate.transform.parent);

@@ -279,14 +279,13 @@ namespace GameProject
             else if (pulling == false)
             {
                 Anim.SetBool("Pushing", pulling);
-                // On a voluntary release CurrentlyPulled is kept, so the distance check still runs
-                // afterwards.
                 if (CurrentlyPulled)
                 {
                     cont.pulling = false;
 
                     CurrentlyPulled.SendMessage("dropped");
                     CurrentlyPulled.transform.parent = null;
+                    CurrentlyPulled = null;
                 }
             }
             if (flip)
