@@ -7,7 +7,7 @@ namespace GameProject
     public class PlayerScript : MonoBehaviour
     {
 
-        //Maxspeed left and right on the ground
+        //radius of the circle that checks for ground
         private const float GroundedRadius = .1f;
         /// <summary>
         /// Recomputed each Move from vertical speed, so the initial value is only a starting point.
@@ -162,7 +162,7 @@ namespace GameProject
             isGrounded = false;
             thingToPull = null;
             movingPlatform = null;
-            Collider2D[] players = Physics2D.OverlapCircleAll(GroundCheck.transform.position, GroundedRadius, whatIsGround);
+            Collider2D[] grounds = Physics2D.OverlapCircleAll(GroundCheck.position, GroundedRadius, whatIsGround);
             hit = Physics2D.RaycastAll(transform.position, Vector3.down, 1, whatToRotate);
             foreach (RaycastHit2D raycast in hit)
             {
@@ -178,30 +178,30 @@ namespace GameProject
                 }
 
             }
-            Collider2D[] whatToPull = Physics2D.OverlapCircleAll(pullCheck.transform.position, .4f, whatIsGround);
+            Collider2D[] whatToPull = Physics2D.OverlapCircleAll(pullCheck.position, .4f, whatIsGround);
 
-            foreach (Collider2D pullRadius in whatToPull)
+            foreach (Collider2D inReach in whatToPull)
             {
 
-                if (pullRadius.tag == "moveableObject")
+                if (inReach.tag == "moveableObject")
                 {
                     // With several movable objects in range the last one found wins.
-                    thingToPull = pullRadius.gameObject;
+                    thingToPull = inReach.gameObject;
                 }
 
             }
-            for (int i = 0; i < players.Length; i++)
+            for (int i = 0; i < grounds.Length; i++)
             {
                 // Ladders and the player's own BackgroundCheck do not count as ground, so the
                 // player cannot jump off them.
-                if (players[i].gameObject != gameObject 
-                    && players[i].gameObject.tag != "ladder" && players[i].gameObject.name != "BackgroundCheck")
+                if (grounds[i].gameObject != gameObject 
+                    && grounds[i].gameObject.tag != "ladder" && grounds[i].gameObject.name != "BackgroundCheck")
                 {
                     isGrounded = true;
                 }
-                if (players[i].gameObject.tag == "movingBlock")
+                if (grounds[i].gameObject.tag == "movingBlock")
                 {
-                    movingPlatform = players[i].gameObject.GetComponent<Rigidbody2D>();
+                    movingPlatform = grounds[i].gameObject.GetComponent<Rigidbody2D>();
                 }
                 // Set inside the loop, so when there is no overlap the animator keeps its previous
                 // Grounded value.
