@@ -25,7 +25,6 @@ public class BallScript : MonoBehaviour
         {
             Vector2 vecToPlayer = transform.position - player.transform.position;
             float dis = vecToPlayer.magnitude;
-            Vector2 dir = vecToPlayer.normalized;
             if (dis < Distance)
             {
                 // Within range the ball takes the player's full velocity, so it moves with the

@@ -6,24 +6,24 @@ using UnityEngine;
 public class MovieScript : MonoBehaviour
 {
 
-    private MovieTexture text;
+    private MovieTexture movie;
     private AudioSource aud;
 
     // Use this for initialization
     void Start()
     {
         // The material's main texture must be a MovieTexture or this cast throws.
-        text = (MovieTexture)GetComponent<Renderer>().material.mainTexture;
+        movie = (MovieTexture)GetComponent<Renderer>().material.mainTexture;
         aud = GetComponent<AudioSource>();
-        aud.clip = text.audioClip;
-        text.Play();
+        aud.clip = movie.audioClip;
+        movie.Play();
         aud.Play();
     }
 
     // Update is called once per frame
     void Update()
     {
-        if(!text.isPlaying)
+        if(!movie.isPlaying)
         {
             // Checked every frame, so the load is requested as soon as playback stops.
             Application.LoadLevel(Application.loadedLevel + 1);

@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class OppositeBlock : MonoBehaviour {
     public GameObject otherBlock;
-    private Rigidbody2D rigid;
+    private Rigidbody2D rigidPlayer;
     private Rigidbody2D rigidOther;
     private GameObject Player;
     Vector3 OldPos;
     public bool touched;
     // Use this for initialization
     void Start () {
-        rigid = GameObject.Find("Player").GetComponent<Rigidbody2D>();
+        rigidPlayer = GameObject.Find("Player").GetComponent<Rigidbody2D>();
         rigidOther = otherBlock.GetComponent<Rigidbody2D>();
         OldPos = transform.position;
     }
@@ -23,7 +23,7 @@ public class OppositeBlock : MonoBehaviour {
         if(touched)
         {
             // Only x is mirrored, and otherBlock's vertical velocity is set to zero each frame.
-            rigidOther.velocity = new Vector2(rigid.velocity.x * -1,0 );
+            rigidOther.velocity = new Vector2(rigidPlayer.velocity.x * -1,0 );
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
         }
 	}
