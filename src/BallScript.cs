@@ -21,7 +21,7 @@ public class BallScript : MonoBehaviour
 	void FixedUpdate () 
 	{
         // Only follows the player while both are in the same world layer.
-        if (player.gameObject.layer.Equals(gameObject.layer))
+        if (player.layer.Equals(gameObject.layer))
         {
             Vector2 vecToPlayer = transform.position - player.transform.position;
             float dis = vecToPlayer.magnitude;
